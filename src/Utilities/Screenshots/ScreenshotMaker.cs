@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Game.Code.Utilities.Screenshots
+{
+	public class ScreenshotMaker : MonoBehaviour
+	{
+
+	}
+}
