@@ -1,0 +1,8 @@
+namespace Game.Code.Gameplay.Road
+{
+	public enum MovementType
+	{
+		Static,
+		Moving
+	}
+}
