@@ -26,7 +26,7 @@ namespace Game.Code.Utilities
 
 		public static float TopWorldPosition(this Camera camera)
 		{
-			return GetWorldPosition(new Vector2(Screen.height, Screen.width)).z;
+			return GetWorldPosition(new Vector2(Screen.width, Screen.height)).z;
 		}
 
 		private static Vector3 GetWorldPosition(Vector2 position)
