@@ -69,9 +69,9 @@ namespace Game.Code.Sound
 				return null;
 			}
 
-			// The integer Random.Range excludes its max, so the step is 1 to Count-2. With 4 clips
-			// the step is 1 or 2, so a clip never plays twice in a row.
-			currentClipIndex += Random.Range(1, clips.Count - 1);
+			// The integer Random.Range excludes its max, so the step is 1 to Count-1. With 4 clips
+			// the step is 1, 2 or 3, so a clip never plays twice in a row.
+			currentClipIndex += Random.Range(1, clips.Count);
 			currentClipIndex %= clips.Count;
 
 			return clips[currentClipIndex];
