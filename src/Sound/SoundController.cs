@@ -26,6 +26,7 @@ namespace Game.Code.Sound
 		/// </summary>
 		private void Awake()
 		{
+			HApi.Gameplay.OnGamePause += OnPause;
 			FadeInMusic();
 		}
 
