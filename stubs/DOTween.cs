@@ -13,43 +13,36 @@ namespace DG.Tweening
 	public class Tween
 	{
 		internal object target;
-		internal bool unscaled;
-		internal bool done;
-		internal TweenCallback onStart;
-		internal TweenCallback onComplete;
-		private bool started;
+		internal bool unscaled, started, done;
+		internal TweenCallback onStart, onComplete;
 
-		internal Tween()
-		{
-			DOTween.Add(this);
-		}
+		internal Tween() => DOTween.Add(this);
 
 		internal void Update(float deltaTime)
 		{
 			if (!started)
 			{
 				started = true;
-				Begin();
 				onStart?.Invoke();
 			}
 			if (Move(deltaTime))
 			{
-				Complete();
+				Stop(true);
 			}
 		}
 
-		internal void Complete()
+		internal void Stop(bool complete)
 		{
 			done = true;
 			DOTween.tweens.Remove(this);
-			End();
-			onComplete?.Invoke();
+			if (complete)
+			{
+				End();
+				onComplete?.Invoke();
+			}
 		}
 
-		private protected virtual void Begin() { }
-		/// <summary>
-		/// Moves the tween on; true once it has reached its end.
-		/// </summary>
+		// Moves the tween on; true once it has reached its end.
 		private protected virtual bool Move(float deltaTime) => true;
 		private protected virtual void End() { }
 	}
@@ -59,53 +52,28 @@ namespace DG.Tweening
 		private readonly Func<float> getter;
 		private readonly Action<float> setter;
 		private readonly float duration;
-		private float from;
-		private float to;
-		private float elapsed;
+		private float from, to, elapsed;
 		private bool isFrom;
 
-		internal Tweener(Func<float> getter, Action<float> setter, float endValue, float duration)
-		{
-			this.getter = getter;
-			this.setter = setter;
-			to = endValue;
-			this.duration = duration;
-		}
+		internal Tweener(Func<float> getter, Action<float> setter, float endValue, float duration) => (this.getter, this.setter, to, this.duration) = (getter, setter, endValue, duration);
 
-		/// <summary>
-		/// Sets the end value at once and goes back to the value that was there.
-		/// </summary>
+		// Sets the end value at once and goes back to the value that was there.
 		public Tweener From()
 		{
-			isFrom = true;
-			from = to;
-			to = getter();
+			(isFrom, from, to) = (true, to, getter());
 			setter(from);
 			return this;
 		}
 
-		private protected override void Begin()
-		{
-			if (!isFrom)
-			{
-				from = getter();
-			}
-		}
-
 		private protected override bool Move(float deltaTime)
 		{
+			from = isFrom || elapsed > 0 ? from : getter();
 			elapsed += deltaTime;
-			if (elapsed < duration)
-			{
-				setter(from + (to - from) * elapsed / duration);
-			}
+			setter(elapsed < duration ? from + (to - from) * elapsed / duration : to);
 			return elapsed >= duration;
 		}
 
-		private protected override void End()
-		{
-			setter(to);
-		}
+		private protected override void End() => setter(to);
 	}
 
 	public class Sequence : Tween
@@ -125,10 +93,7 @@ namespace DG.Tweening
 			return tweens.All(t => t.done);
 		}
 
-		private protected override void End()
-		{
-			tweens.Where(t => !t.done).ToList().ForEach(t => t.Complete());
-		}
+		private protected override void End() => tweens.Where(t => !t.done).ToList().ForEach(t => t.Stop(true));
 	}
 
 	public static class DOTween
@@ -148,92 +113,45 @@ namespace DG.Tweening
 		}
 	}
 
-	/// <summary>
-	/// The hidden object's script; its tweens go with it when it is destroyed.
-	/// </summary>
+	// The hidden object's script; its tweens go with it when it is destroyed.
 	internal class TweenDriver : MonoBehaviour
 	{
-		private void Update()
-		{
-			foreach (Tween tween in DOTween.tweens.ToList().Where(t => !t.done))
-			{
-				tween.Update(tween.unscaled ? Time.unscaledDeltaTime : Time.deltaTime);
-			}
-		}
-
-		private void OnDestroy()
-		{
-			DOTween.tweens.Clear();
-		}
+		private void Update() => DOTween.tweens.ToList().Where(t => !t.done).ToList().ForEach(t => t.Update(t.unscaled ? Time.unscaledDeltaTime : Time.deltaTime));
+		private void OnDestroy() => DOTween.tweens.Clear();
 	}
 
 	public static class DOVirtual
 	{
-		public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true)
-		{
-			return new Tweener(() => 0, value => { }, 0, delay).OnComplete(callback).SetUpdate(ignoreTimeScale);
-		}
+		public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true) => new Tweener(() => 0, value => { }, 0, delay).OnComplete(callback).SetUpdate(ignoreTimeScale);
 	}
 
 	public static class ShortcutExtensions
 	{
-		public static Tweener DOFade(this AudioSource target, float endValue, float duration)
-		{
-			return new Tweener(() => target.volume, value => target.volume = value, endValue, duration) { target = target };
-		}
-
-		public static Tweener DOFade(this Graphic target, float endValue, float duration)
-		{
-			return new Tweener(() => target.color.a, value => target.color = new Color(target.color.r, target.color.g, target.color.b, value), endValue, duration) { target = target };
-		}
-
-		/// <summary>
-		/// Kills the target's tweens without completing them.
-		/// </summary>
-		public static void DOKill(this Component target)
-		{
-			DOTween.tweens.Where(t => ReferenceEquals(t.target, target)).ToList().ForEach(t => t.Kill());
-		}
+		public static Tweener DOFade(this AudioSource target, float endValue, float duration) => new Tweener(() => target.volume, value => target.volume = value, endValue, duration) { target = target };
+		public static Tweener DOFade(this Graphic target, float endValue, float duration) => new Tweener(() => target.color.a, value => target.color = new Color(target.color.r, target.color.g, target.color.b, value), endValue, duration) { target = target };
+		public static void DOKill(this Component target) => DOTween.tweens.Where(t => ReferenceEquals(t.target, target)).ToList().ForEach(t => t.Kill());
 	}
 
 	public static class TweenSettingsExtensions
 	{
-		public static T SetUpdate<T>(this T tween, bool isIndependentUpdate) where T : Tween
-		{
-			tween.unscaled = isIndependentUpdate;
-			return tween;
-		}
-
-		public static T OnStart<T>(this T tween, TweenCallback action) where T : Tween
-		{
-			tween.onStart = action;
-			return tween;
-		}
-
-		public static T OnComplete<T>(this T tween, TweenCallback action) where T : Tween
-		{
-			tween.onComplete = action;
-			return tween;
-		}
-
+		public static T SetUpdate<T>(this T tween, bool isIndependentUpdate) where T : Tween => Set(tween, () => tween.unscaled = isIndependentUpdate);
+		public static T OnStart<T>(this T tween, TweenCallback action) where T : Tween => Set(tween, () => tween.onStart = action);
+		public static T OnComplete<T>(this T tween, TweenCallback action) where T : Tween => Set(tween, () => tween.onComplete = action);
 		public static T Play<T>(this T tween) where T : Tween => tween;
 
-		/// <summary>
-		/// Safe on null; does nothing to a tween that has finished.
-		/// </summary>
+		// Safe on null; does nothing to a tween that has finished.
 		public static void Kill(this Tween tween, bool complete = false)
 		{
-			if (tween == null || tween.done)
+			if (tween != null && !tween.done)
 			{
-				return;
+				tween.Stop(complete);
 			}
-			if (complete)
-			{
-				tween.Complete();
-				return;
-			}
-			tween.done = true;
-			DOTween.tweens.Remove(tween);
+		}
+
+		private static T Set<T>(T tween, Action set)
+		{
+			set();
+			return tween;
 		}
 	}
 }

@@ -1,6 +1,5 @@
-// Stand-in for the publisher's framework (HFramework.API): music and sound effects each play on an
-// AudioSource of a new object, the host raises the game pause, and the dev menu is a list that the
-// host shows and runs by name.
+// Stand-in for the publisher's framework (HFramework.API): each sound plays on a new AudioSource, the
+// host raises the game pause, and the dev menu is a list that the host runs by name.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,9 +10,7 @@ namespace HFramework.API
 	{
 		public static class Gameplay
 		{
-			/// <summary>
-			/// True when the framework pauses the game, false when it resumes it.
-			/// </summary>
+			// True when the framework pauses the game, false when it resumes it.
 			public static Action<bool> OnGamePause;
 
 			public static AudioSource PlayMusic(AudioClip clip) => PlaySfx(clip);

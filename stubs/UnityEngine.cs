@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine: only the members that the scripts, the project's own classes and the
-// host call. Objects, components and their life cycle messages, coroutines, time and touch move only
-// when the host runs a frame (Engine.Frame). Nothing is rendered, played or simulated.
+// Stand-in for the Unity engine: the members that the scripts, the game's own classes and the host
+// call. Scripts, coroutines, time and touch move only when the host runs a frame (Engine.Frame).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,43 +23,32 @@ namespace UnityEngine
 
 	public class Object
 	{
+		internal const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		internal bool destroyed;
 
 		public string name { get; set; }
 
-		/// <summary>
-		/// A destroyed object equals null, as in Unity.
-		/// </summary>
+		// A destroyed object equals null, as in Unity.
 		public static bool operator ==(Object a, Object b) => a is null || a.destroyed ? b is null || b.destroyed : ReferenceEquals(a, b);
 		public static bool operator !=(Object a, Object b) => !(a == b);
-		public override bool Equals(object other) => base.Equals(other);
-		public override int GetHashCode() => base.GetHashCode();
 
-		/// <summary>
-		/// Copies the object with its components and children; references among the copied parts
-		/// point at the copies.
-		/// </summary>
+		// Copies the object with its components and children; references among the copied parts
+		// point at the copies.
 		public static GameObject Instantiate(GameObject original, Transform parent)
 		{
 			var copies = new Dictionary<Object, Object>();
 			foreach (GameObject source in original.Tree().ToList())
 			{
-				var copy = (GameObject)source.MemberwiseClone();
-				copy.components = source.components.Select(c =>
-				{
-					var component = (Component)c.MemberwiseClone();
-					component.awoken = false;
-					copies[c] = component;
-					return component;
-				}).ToList();
-				copies[source] = copy;
+				var copy = (GameObject)(copies[source] = (Object)source.MemberwiseClone());
+				copy.components = source.components.Select(c => (Component)(copies[c] = (Object)c.MemberwiseClone())).ToList();
+				copy.components.ForEach(c => c.awoken = false);
 				GameObject.all.Add(copy);
 			}
 			foreach (Object copy in copies.Values)
 			{
 				for (Type type = copy.GetType(); type != null; type = type.BaseType)
 				{
-					foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					foreach (FieldInfo field in type.GetFields(Fields))
 					{
 						if (field.GetValue(copy) is Object value && copies.TryGetValue(value, out Object mapped))
 						{
@@ -79,30 +67,21 @@ namespace UnityEngine
 			return root;
 		}
 
-		/// <summary>
-		/// The components of that type on objects active in the hierarchy.
-		/// </summary>
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			Component[] found = GameObject.all.Where(o => o.activeInHierarchy).SelectMany(o => o.components).Where(type.IsInstanceOfType).ToArray();
 			var result = (Object[])Array.CreateInstance(type, found.Length);
-			Array.Copy(found, result, found.Length);
+			found.CopyTo(result, 0);
 			return result;
 		}
 
 		public static void Destroy(GameObject target)
 		{
 			List<GameObject> tree = target.Tree().ToList();
-			foreach (Component component in tree.SelectMany(o => o.components).Where(c => c.awoken).ToList())
-			{
-				component.Send("OnDestroy");
-			}
-			foreach (GameObject o in tree)
-			{
-				GameObject.all.Remove(o);
-				o.destroyed = true;
-				o.components.ForEach(c => c.destroyed = true);
-			}
+			List<Component> components = tree.SelectMany(o => o.components).ToList();
+			components.Where(c => c.awoken).ToList().ForEach(c => c.Send("OnDestroy"));
+			tree.Concat<Object>(components).ToList().ForEach(o => o.destroyed = true);
+			GameObject.all.RemoveAll(tree.Contains);
 		}
 	}
 
@@ -111,18 +90,12 @@ namespace UnityEngine
 		internal static readonly List<GameObject> all = new List<GameObject>();
 		internal List<Component> components = new List<Component>();
 
-		/// <summary>
-		/// A UI object is made with typeof(RectTransform) among its components.
-		/// </summary>
+		// A UI object is made with typeof(RectTransform), its transform.
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
 			all.Add(this);
 			AddComponent(components.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform));
-			foreach (Type type in components.Where(t => t != typeof(RectTransform)))
-			{
-				AddComponent(type);
-			}
 		}
 
 		public Transform transform => (Transform)components[0];
@@ -140,9 +113,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>
-		/// Sends Awake (the first time) and OnEnable to what has just become active in the hierarchy.
-		/// </summary>
+		// Sends Awake (the first time) and OnEnable to what has just become active in the hierarchy.
 		internal void Activate()
 		{
 			foreach (Component component in components.ToList())
@@ -177,10 +148,7 @@ namespace UnityEngine
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 		public T[] GetComponentsInChildren<T>() => Tree().Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
 
-		public void SendMessage(string methodName, object value = null)
-		{
-			components.ToList().ForEach(c => c.Send(methodName, value));
-		}
+		public void SendMessage(string methodName, object value = null) => components.ToList().ForEach(c => c.Send(methodName, value));
 	}
 
 	public class Component : Object
@@ -205,9 +173,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>
-		/// Calls the named method, private or public, as Unity's messages do.
-		/// </summary>
+		// Calls the named method, private or public, as Unity's messages do.
 		internal void Send(string methodName, object value = null)
 		{
 			MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -249,9 +215,7 @@ namespace UnityEngine
 			until = routine.Current is WaitForSecondsRealtime wait ? Time.realtimeSinceStartup + wait.seconds : 0;
 		}
 
-		/// <summary>
-		/// Moves each coroutine on once a frame, after the frame it yielded in and its wait.
-		/// </summary>
+		// Moves each coroutine on once a frame, after the frame it yielded in and its wait.
 		internal static void Step()
 		{
 			foreach (Coroutine coroutine in running.ToList())
@@ -272,10 +236,7 @@ namespace UnityEngine
 	{
 		internal readonly float seconds;
 
-		public WaitForSecondsRealtime(float time)
-		{
-			seconds = time;
-		}
+		public WaitForSecondsRealtime(float time) => seconds = time;
 	}
 
 	public class WaitForEndOfFrame { }
@@ -284,9 +245,7 @@ namespace UnityEngine
 	{
 		internal Transform parentTransform;
 
-		/// <summary>
-		/// Wakes the object when the new parent makes it active in the hierarchy.
-		/// </summary>
+		// Wakes the object when the new parent makes it active in the hierarchy.
 		public Transform parent
 		{
 			get => parentTransform;
@@ -304,10 +263,7 @@ namespace UnityEngine
 		public Vector3 position { get; set; }
 		public Vector3 localScale { get; set; } = Vector3.one;
 
-		public void SetParent(Transform parent, bool worldPositionStays = true)
-		{
-			this.parent = parent;
-		}
+		public void SetParent(Transform parent, bool worldPositionStays = true) => this.parent = parent;
 	}
 
 	public class RectTransform : Transform
@@ -317,34 +273,19 @@ namespace UnityEngine
 
 	public struct Vector2
 	{
-		public float x;
-		public float y;
+		public float x, y;
 
-		public Vector2(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-		}
-
+		public Vector2(float x, float y) => (this.x, this.y) = (x, y);
 		public static Vector2 zero => new Vector2(0, 0);
 	}
 
 	public struct Vector3
 	{
-		public float x;
-		public float y;
-		public float z;
+		public float x, y, z;
 
-		public Vector3(float x, float y, float z)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-		}
-
+		public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
-		public float this[int index] => index == 0 ? x : index == 1 ? y : z;
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
@@ -355,54 +296,32 @@ namespace UnityEngine
 
 	public struct Color
 	{
-		public float r;
-		public float g;
-		public float b;
-		public float a;
+		public float r, g, b, a;
 
-		public Color(float r, float g, float b, float a)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
-		}
-
+		public Color(float r, float g, float b, float a) => (this.r, this.g, this.b, this.a) = (r, g, b, a);
 		public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
 	}
 
 	public struct Bounds
 	{
-		public Bounds(Vector3 center, Vector3 size)
-		{
-			this.center = center;
-			this.size = size;
-		}
+		public Vector3 center, size;
 
-		public Vector3 center { get; }
-		public Vector3 size { get; }
+		public Bounds(Vector3 center, Vector3 size) => (this.center, this.size) = (center, size);
 	}
 
 	public struct Ray
 	{
-		public Ray(Vector3 origin, Vector3 direction)
-		{
-			this.origin = origin;
-			this.direction = direction;
-		}
+		public Vector3 origin, direction;
 
-		public Vector3 origin { get; }
-		public Vector3 direction { get; }
+		public Ray(Vector3 origin, Vector3 direction) => (this.origin, this.direction) = (origin, direction);
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; set; }
+		public Vector3 point;
 	}
 
-	/// <summary>
-	/// Orthographic and looking straight down: screen right is world +x, screen up is world +z.
-	/// </summary>
+	// Orthographic and looking straight down: screen right is world +x, screen up is world +z.
 	public class Camera : Behaviour
 	{
 		public static Camera main => (Camera)FindObjectsOfType(typeof(Camera)).FirstOrDefault();
@@ -422,40 +341,22 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		/// <summary>
-		/// The nearest active BoxCollider on a layer of the mask, its box being its transform's
-		/// position and localScale.
-		/// </summary>
+		// The nearest active BoxCollider on a layer of the mask, its box being its transform's
+		// position and localScale. Rays go straight down, as the stand-in camera casts them.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = default;
 			bool hit = false;
 			foreach (BoxCollider box in Object.FindObjectsOfType(typeof(BoxCollider)))
 			{
-				if ((layerMask & 1 << box.gameObject.layer) == 0)
+				Vector3 center = box.transform.position;
+				Vector3 size = box.transform.localScale;
+				float distance = ray.origin.y - center.y - size.y / 2;
+				if ((layerMask & 1 << box.gameObject.layer) != 0 && distance >= 0 && distance <= maxDistance
+					&& Math.Abs(ray.origin.x - center.x) <= size.x / 2 && Math.Abs(ray.origin.z - center.z) <= size.z / 2)
 				{
-					continue;
-				}
-				float near = 0;
-				float far = maxDistance;
-				for (int i = 0; i < 3; i++)
-				{
-					float min = box.transform.position[i] - box.transform.localScale[i] / 2;
-					float max = min + box.transform.localScale[i];
-					float origin = ray.origin[i];
-					float direction = ray.direction[i];
-					if (direction == 0)
-					{
-						far = origin < min || origin > max ? -1 : far;
-						continue;
-					}
-					near = Math.Max(near, Math.Min((min - origin) / direction, (max - origin) / direction));
-					far = Math.Min(far, Math.Max((min - origin) / direction, (max - origin) / direction));
-				}
-				if (near <= far)
-				{
-					maxDistance = near;
-					hitInfo.point = ray.origin + ray.direction * near;
+					maxDistance = distance;
+					hitInfo.point = ray.origin + ray.direction * distance;
 					hit = true;
 				}
 			}
@@ -472,13 +373,8 @@ namespace UnityEngine
 
 	public static class LayerMask
 	{
-		/// <summary>
-		/// Line N of ProjectSettings/Layers.txt, beside the program, names layer N.
-		/// </summary>
-		public static int NameToLayer(string layerName)
-		{
-			return Array.IndexOf(File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "Layers.txt")), layerName);
-		}
+		// Line N of ProjectSettings/Layers.txt, beside the program, names layer N.
+		public static int NameToLayer(string layerName) => Array.IndexOf(File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "Layers.txt")), layerName);
 	}
 
 	public static class Screen
@@ -489,15 +385,8 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message)
-		{
-			Console.WriteLine(message);
-		}
-
-		public static void LogError(object message)
-		{
-			Console.Error.WriteLine(message);
-		}
+		public static void Log(object message) => Console.WriteLine(message);
+		public static void LogError(object message) => Console.Error.WriteLine(message);
 	}
 
 	public static class Random
@@ -533,9 +422,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		/// <summary>
-		/// Sends OnApplicationQuit to every object, then destroys them all.
-		/// </summary>
 		public static void Quit()
 		{
 			GameObject.all.ToList().ForEach(o => o.SendMessage("OnApplicationQuit"));
@@ -552,15 +438,8 @@ namespace UnityEngine
 		public float pitch { get; set; } = 1;
 		public bool isPlaying { get; private set; }
 
-		public void Play()
-		{
-			isPlaying = true;
-		}
-
-		public void Pause()
-		{
-			isPlaying = false;
-		}
+		public void Play() => isPlaying = true;
+		public void Pause() => isPlaying = false;
 	}
 
 	public enum WrapMode
@@ -583,29 +462,16 @@ namespace UnityEngine
 		public bool isPlaying { get; internal set; }
 		public AnimationState this[string name] => name == clip.name ? new AnimationState(this) : null;
 
-		public void Play()
-		{
-			normalizedTime = 0;
-			isPlaying = true;
-		}
-
-		public void Stop()
-		{
-			isPlaying = false;
-		}
+		public void Play() => (normalizedTime, isPlaying) = (0, true);
+		public void Stop() => isPlaying = false;
 	}
 
-	/// <summary>
-	/// A clip that does not loop stops playing once normalizedTime reaches 1.
-	/// </summary>
+	// A clip that does not loop stops playing once normalizedTime reaches 1.
 	public class AnimationState
 	{
 		private readonly Animation animation;
 
-		internal AnimationState(Animation animation)
-		{
-			this.animation = animation;
-		}
+		internal AnimationState(Animation animation) => this.animation = animation;
 
 		public WrapMode wrapMode => animation.clip.wrapMode;
 
@@ -620,16 +486,12 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>
-	/// The host's side of the engine, not Unity's API: frames, and serialized fields set by name.
-	/// </summary>
+	// The host's side of the engine, not Unity's API: frames, and serialized fields set by name.
 	public static class Engine
 	{
 		internal static int frameCount;
 
-		/// <summary>
-		/// Runs one frame of that many real seconds: touch true starts a touch in it, false ends one.
-		/// </summary>
+		// Runs one frame of that many real seconds: touch true starts a touch in it, false ends one.
 		public static void Frame(float seconds, bool? touch = null)
 		{
 			frameCount++;
@@ -649,7 +511,7 @@ namespace UnityEngine
 		{
 			for (Type type = target.GetType(); ; type = type.BaseType)
 			{
-				FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				FieldInfo info = type.GetField(field, Object.Fields);
 				if (info != null)
 				{
 					info.SetValue(target, value);

@@ -7,9 +7,6 @@ namespace Game.Code.Sound
 		Click
 	}
 
-	/// <summary>
-	/// How a SoundData picks its next clip.
-	/// </summary>
 	public enum PoolType
 	{
 		Random,

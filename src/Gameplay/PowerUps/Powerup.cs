@@ -22,9 +22,6 @@ namespace Game.Code.Gameplay.PowerUps
 			typeText.text = data?.Type.ToString();
 		}
 
-		/// <summary>
-		/// Shows the item only when it has data.
-		/// </summary>
 		public void SetState()
 		{
 			gameObject.SetActive(data != null);

@@ -26,9 +26,6 @@ namespace Game.Code.Gameplay.PowerUps
 		public PowerupType Type => type;
 	}
 
-	/// <summary>
-	/// One PowerupData per type.
-	/// </summary>
 	[System.Serializable]
 	public class PowerupsData
 	{
