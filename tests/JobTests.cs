@@ -54,8 +54,14 @@ public class JobTests : EngineTest
 		scene.Core.StartGameplay();
 		Frames(2);
 		Assert.Equal((false, false), (scene.Tutorial.gameObject.activeSelf, animation.isPlaying));
-		bool hidden = false;
+		// Delayed, the animation starts half its clip after the fade-in.
+		Engine.Set(scene.Tutorial, "delayed", true);
 		scene.Tutorial.gameObject.SetActive(true);
+		Frames(3);
+		Assert.False(animation.isPlaying);
+		Frames(1);
+		Assert.True(animation.isPlaying);
+		bool hidden = false;
 		scene.Tutorial.Hide(() => hidden = true);
 		Frames(2);
 		Assert.Equal((true, false), (hidden, scene.Tutorial.gameObject.activeSelf));

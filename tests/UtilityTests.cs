@@ -37,7 +37,7 @@ public class UtilityTests : EngineTest
 		Camera camera = Camera.main;
 		Assert.Equal(new Vector3(5.625f, 10, 0), camera.OrthographicBounds().size);
 		Assert.Equal((-5f, 5f), (camera.BottomWorldPosition(), camera.TopWorldPosition()));
-		// The road ends at z 50: the bottom still hits it, the top misses.
+		// The road ends at z 50.
 		camera.transform.position = new Vector3(0, 10, 52);
 		Assert.Equal((47f, 0f), (camera.BottomWorldPosition(), camera.TopWorldPosition()));
 	}
