@@ -34,7 +34,6 @@ for (string line; (line = Console.ReadLine()?.Trim()) != null && line != "quit";
 {
 	string[] words = line.Split(' ', 2);
 	string value = words.ElementAtOrDefault(1);
-	var devAction = HApi.Development.CustomDevActions.FirstOrDefault(a => a.Name == value).Action;
 	if (buttons.TryGetValue(line, out Action button))
 	{
 		button();
@@ -46,7 +45,7 @@ for (string line; (line = Console.ReadLine()?.Trim()) != null && line != "quit";
 			Engine.Frame(1 / 60f);
 		}
 	}
-	else if (words[0] == "dev" && devAction != null)
+	else if (words[0] == "dev" && HApi.Development.CustomDevActions.FirstOrDefault(a => a.Name == value).Action is Action devAction)
 	{
 		devAction();
 	}
@@ -126,7 +125,8 @@ public class Scene
 	public string State()
 	{
 		string items = string.Join(" ", Container.GetComponentsInChildren<Powerup>().Select(p => p.GetComponent<Text>().text));
-		return Invariant($"time {Time.timeScale:0.###} | panel: {(Container.activeSelf ? items : "hidden")} | tutorial: {(Tutorial.gameObject.activeSelf ? Invariant($"alpha {TutorialText.color.a:0.##}") : "hidden")} | music: {(MusicSource.isPlaying ? "playing" : "paused")}, volume {MusicSource.volume:0.##} | god mode: {(PlayerCar.GodMode ? "on" : "off")}");
+		AudioSource music = MusicSource;
+		return Invariant($"time {Time.timeScale:0.###} | panel: {(Container.activeSelf ? items : "hidden")} | tutorial: {(Tutorial.gameObject.activeSelf ? Invariant($"alpha {TutorialText.color.a:0.##}") : "hidden")} | music: {(music.isPlaying ? "playing" : "paused")}, volume {music.volume:0.##} | god mode: {(PlayerCar.GodMode ? "on" : "off")}");
 	}
 
 	private T Add<T>(string name, Transform parent = null) where T : Component

@@ -116,7 +116,15 @@ namespace DG.Tweening
 	// The hidden object's script; its tweens go with it when it is destroyed.
 	internal class TweenDriver : MonoBehaviour
 	{
-		private void Update() => DOTween.tweens.ToList().Where(t => !t.done).ToList().ForEach(t => t.Update(t.unscaled ? Time.unscaledDeltaTime : Time.deltaTime));
+		private void Update()
+		{
+			// Skips a tween that an earlier one's callback killed.
+			foreach (Tween tween in DOTween.tweens.ToList().Where(t => !t.done))
+			{
+				tween.Update(tween.unscaled ? Time.unscaledDeltaTime : Time.deltaTime);
+			}
+		}
+
 		private void OnDestroy() => DOTween.tweens.Clear();
 	}
 
