@@ -51,7 +51,7 @@ for (string line; (line = Console.ReadLine()?.Trim()) != null && line != "quit";
 	}
 	else
 	{
-		Console.WriteLine(words[0] == "wait" ? "wait needs a number of seconds" : words[0] == "dev" ? "dev needs the name of a dev menu entry" : "unknown command: " + line);
+		Console.WriteLine(words[0] == "wait" ? "wait needs a number of seconds" : "unknown command: " + line);
 		continue;
 	}
 	Console.WriteLine(scene.State());

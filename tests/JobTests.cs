@@ -112,7 +112,6 @@ public class JobTests : EngineTest
 		SoundData ordered = Scene.Entry(SoundType.Click, PoolType.Ordered, "0", "1", "2");
 		Assert.Equal("0120", string.Concat(Enumerable.Range(0, 4).Select(i => ordered.GetNextClip().name)));
 
-		// Random steps 1 or 2 clips on, never 0.
 		SoundData random = Scene.Entry(SoundType.Crash, PoolType.Random, "0", "1", "2");
 		int[] picks = Enumerable.Range(0, 40).Select(i => int.Parse(random.GetNextClip().name)).ToArray();
 		Assert.Equal(new[] { 1, 2 }, picks.Skip(1).Zip(picks, (next, last) => (next - last + 3) % 3).Distinct().OrderBy(step => step));
