@@ -437,9 +437,11 @@ namespace UnityEngine
 		public float volume { get; set; } = 1;
 		public float pitch { get; set; } = 1;
 		public bool isPlaying { get; private set; }
+		private bool started;
 
-		public void Play() => isPlaying = true;
+		public void Play() => isPlaying = started = true;
 		public void Pause() => isPlaying = false;
+		public void UnPause() => isPlaying = started;
 	}
 
 	public enum WrapMode

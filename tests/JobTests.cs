@@ -124,13 +124,16 @@ public class JobTests : EngineTest
 	public void SfxControllerFollowsTheFrameworksPauseUntilDestroyed()
 	{
 		HApi.Gameplay.OnGamePause(false);
-		Assert.True(scene.Sfx.isPlaying);
+		Assert.False(scene.Sfx.isPlaying);
+		scene.Sfx.Play();
 		HApi.Gameplay.OnGamePause(true);
 		Assert.False(scene.Sfx.isPlaying);
+		HApi.Gameplay.OnGamePause(false);
+		Assert.True(scene.Sfx.isPlaying);
 
 		Object.Destroy(scene.Sfx.gameObject);
-		HApi.Gameplay.OnGamePause?.Invoke(false);
-		Assert.False(scene.Sfx.isPlaying);
+		HApi.Gameplay.OnGamePause?.Invoke(true);
+		Assert.True(scene.Sfx.isPlaying);
 	}
 
 	[Fact]

@@ -115,7 +115,7 @@ namespace Game.Code.Sound
 		{
 			if (!pauseState)
 			{
-				audioSource.Play();
+				audioSource.UnPause();
 			}
 			else
 			{
