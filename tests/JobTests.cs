@@ -149,7 +149,7 @@ public class JobTests : EngineTest
 		scene.Core.PauseGameplay();
 		Assert.Equal("time 0.1 | panel: hidden", State());
 		scene.Core.UnpauseGameplay();
-		Assert.Equal("time 0.01 | panel: Boost Shield", State());
+		Assert.Equal(("time 0.1 | panel: Boost Shield", .002f), (State(), Time.fixedDeltaTime));
 		scene.Core.StopGameplay();
 		Assert.Equal("time 1 | panel: hidden", State());
 

@@ -75,8 +75,9 @@ namespace Game.Code.UI
 			overlay.gameObject.SetActive(true);
 
 			SetupPowerups();
+			ResetTimes();
 			// Both values scale together so physics steps keep pace: 1 becomes 0.1 and 0.02
-			// becomes 0.002. The change multiplies, so a second show without Hide gives 0.01.
+			// becomes 0.002.
 			Time.timeScale *= .1f;
 			Time.fixedDeltaTime *= .1f;
 		}
