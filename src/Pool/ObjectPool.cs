@@ -59,16 +59,15 @@ namespace Game.Code.Pool
 
 		public void Despawn(GameObject target)
 		{
-			GameObject targetUnwrapped = target;
-			string targetName = targetUnwrapped.name;
+			string targetName = target.name;
 
 			if (!despawnedObjects.ContainsKey(targetName))
 			{
 				despawnedObjects.Add(targetName, new Queue<GameObject>());
 			}
 
-			despawnedObjects[targetName].Enqueue(targetUnwrapped);
-			targetUnwrapped.SetActive(false);
+			despawnedObjects[targetName].Enqueue(target);
+			target.SetActive(false);
 		}
 
 		private string GetPrefabKey(GameObject prefab)

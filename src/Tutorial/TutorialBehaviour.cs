@@ -147,9 +147,7 @@ namespace Game.Code.Tutorial
 			while (anim.isPlaying && IsActive)
 			{
 				currentTime = Mathf.Min(clipLength, currentTime + Time.unscaledDeltaTime);
-				float step = currentTime / clipLength;
-
-				animationState.normalizedTime = step;
+				animationState.normalizedTime = currentTime / clipLength;
 
 
 				// Looping clips wrap back to the start instead of holding on the last frame.

@@ -12,10 +12,9 @@ namespace Game.Code.Utilities
 		{
 			float screenAspect = camera.aspect;
 			float cameraHeight = camera.orthographicSize * 2;
-			Bounds bounds = new Bounds(
+			return new Bounds(
 				camera.transform.position,
 				new Vector3(cameraHeight * screenAspect, cameraHeight, 0));
-			return bounds;
 		}
 
 		public static float BottomWorldPosition(this Camera camera)

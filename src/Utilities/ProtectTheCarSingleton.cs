@@ -32,7 +32,7 @@ namespace Game.Code.Utilities
 					}
 
 					T obj = objs[0];
-					Debug.LogError("More than 1 instance of singleton class: " + obj.GetComponent<T>().GetType());
+					Debug.LogError("More than 1 instance of singleton class: " + obj.GetType());
 					return obj;
 				}
 				return null;

@@ -55,7 +55,7 @@ namespace Game.Prefabs.Popup
 		{
 			// Real-time wait, so popups despawn on schedule during slow motion.
 			yield return new WaitForSecondsRealtime(despawnDelay);
-			ObjectPool.Instance.Despawn(textObject.gameObject);
+			ObjectPool.Instance.Despawn(textObject);
 		}
 
 		/// <summary>
