@@ -64,7 +64,7 @@ namespace Game.Code.Sound
 
 		private AudioClip GetNextRandomClip()
 		{
-			if ((clips.Count <= 0))
+			if (clips.Count <= 0)
 			{
 				return null;
 			}
@@ -78,7 +78,7 @@ namespace Game.Code.Sound
 		}
 		private AudioClip GetNextOrderedClip()
 		{
-			if ((clips.Count <= 0))
+			if (clips.Count <= 0)
 			{
 				return null;
 			}

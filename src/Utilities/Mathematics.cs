@@ -18,7 +18,7 @@ namespace Game.Code.Utilities
 			{
 				return true;
 			}
-			return Random.Range(0f, 100f) < (chanceValue);
+			return Random.Range(0f, 100f) < chanceValue;
 		}
 
 	}
