@@ -10,25 +10,25 @@ namespace Game.Code.Utilities
 		/// Built on first lookup. Each enum name must match a project layer, since NameToLayer
 		/// gives -1 for unknown names.
 		/// </summary>
-		private static Dictionary<LayerType, int> layerMasks;
+		private static Dictionary<LayerType, int> layerIds;
 
-		private static void InitializeLayerMasks()
+		private static void InitializeLayerIds()
 		{
-			layerMasks = new Dictionary<LayerType, int>();
+			layerIds = new Dictionary<LayerType, int>();
 			foreach (LayerType value in Enum.GetValues(typeof(LayerType)))
 			{
-				layerMasks.Add(value, LayerMask.NameToLayer(value.ToString()));
+				layerIds.Add(value, LayerMask.NameToLayer(value.ToString()));
 			}
 		}
 
 		public static int GetLayerId(LayerType type)
 		{
-			if (layerMasks == null)
+			if (layerIds == null)
 			{
-				InitializeLayerMasks();
+				InitializeLayerIds();
 			}
 
-			return layerMasks[type];
+			return layerIds[type];
 		}
 
 		public static int GetLayerMask(LayerType type)
