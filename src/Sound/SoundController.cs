@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using Game.Code.Core;
-using Game.Code.Sound;
 using Game.Code.Utilities;
 using HFramework.API;
 using UnityEngine;
